@@ -62,6 +62,7 @@ public class DialogueManager : MonoBehaviour
             SaveStoryState();
             savedSentence = narrativeText.text;
             _inkStory.ChoosePathString(warScene);
+            DisableChoices();
             StartDialogue();
         }
     }
